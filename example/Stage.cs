@@ -20,9 +20,9 @@ public class Stage
     public const float c_fFloorTop = 3f; //>Below all six spawn points of CharacterManager.
     public const float c_fFloorLeft = -20f;
     public const float c_fFloorRight = 8f;
-    public const float c_fKaizenMass = 40f; //>A jump clears the ground check in one step; the up special's push beats gravity.
+    public const float c_fKaizenMass = 40f; //>A jump leaves the floor and lands again; the up special's push beats gravity.
     public const float c_fKaizenGravityScale = 6f;
-    public const float c_fGroundCheckY = -0.375f; //>At the feet of the idle collider.
+    public const float c_fGroundCheckY = -0.25f; //>Reaches the floor from every grounded collider; a jump clears it in one step.
     #endregion
 
     public CharacterManager m_CharacterManager;
