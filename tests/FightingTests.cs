@@ -57,7 +57,7 @@ public class FightingTests
     }
 
     [Fact]
-    public void Guard_HoldsAndDrains_AGuardedHitDrainsTheGaugeAndDoesLittleDamage()
+    public void Guard_HoldsAndDrains_AGuardedHitDrainsTheGaugeDoesLittleDamageAndStuns()
     {
         Match l_Match = new Match(200);
         l_Match.Place(1, 0f);
@@ -69,11 +69,15 @@ public class FightingTests
         Assert.Equal(l_fGauge - 10f, l_Match.Gauge(2), 0); //>20 a second.
 
         l_fGauge = l_Match.Gauge(2);
-        l_Match.Hold(1, "P1 Attack", "P2 Guard");
-        l_Match.Hold(8, "P2 Guard");
+        l_Match.Hold(1, "P1 Vertical=1", "P1 Attack", "P2 Guard");
+        l_Match.Hold(4, "P2 Guard"); //>The up attack lands.
         Assert.Equal(eCharacterState.ePSGuard, l_Match.P(2).m_PlayState);
-        Assert.InRange(l_Match.P(2).m_fHealth, 0.2f, 0.3f); //>5% of the stand attack's 5.
-        Assert.Equal(l_fGauge - 3.5f - 3f, l_Match.Gauge(2), 0); //>The blocked drain, and 9 frames of guard.
+        Assert.InRange(l_Match.P(2).m_fHealth, 0.6f, 0.7f); //>5% of the up attack's 13.
+        Assert.Equal(l_fGauge - 11f - 5f / 3f, l_Match.Gauge(2), 0); //>The blocked drain, and 5 frames of guard.
+        l_Match.Hold(4);
+        Assert.Equal(eCharacterState.ePSGuard, l_Match.P(2).m_PlayState); //>Stunned in guard, the button released.
+        l_Match.Hold(4);
+        Assert.Equal(eCharacterState.ePSIdle, l_Match.P(2).m_PlayState);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 // Jobs 9 to 12: Kaizen's four wind specials and their projectiles.
+using System.Collections.Generic;
 using System.Linq;
 using ERCharacter;
 using UnityEngine;
@@ -119,12 +120,16 @@ public class SpecialTests
 
         int l_iMost = 0;
         float l_fTop = 0f;
+        List<float> l_lstFirstScales = new List<float>();
         for (int i = 0; i < 40; ++i)
         {
             l_Match.Hold(1);
-            l_iMost = System.Math.Max(l_iMost, l_Match.Spawned("Projectile_Kaizen_Up").Count);
+            List<GameObject> l_lstParticles = l_Match.Spawned("Projectile_Kaizen_Up");
+            l_iMost = System.Math.Max(l_iMost, l_lstParticles.Count);
             l_fTop = System.Math.Max(l_fTop, l_Match.P(1).transform.position.y);
+            if (l_lstParticles.Count > 0) l_lstFirstScales.Add(l_lstParticles[0].transform.localScale.x);
         }
+        Assert.True(l_lstFirstScales[5] > l_lstFirstScales[1]); //>The first particle grows.
         Assert.InRange(l_iMost, 3, 4); //>One every 4 frames, each gone after 12.
         Assert.True(l_fTop > Match.c_fStandingY + 1f);
         l_Match.Hold(20);
