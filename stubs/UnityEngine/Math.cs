@@ -13,7 +13,6 @@ namespace UnityEngine
         public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 
         public static Vector2 operator +(Vector2 a_A, Vector2 a_B) { return new Vector2(a_A.x + a_B.x, a_A.y + a_B.y); }
-        public static Vector2 operator -(Vector2 a_A, Vector2 a_B) { return new Vector2(a_A.x - a_B.x, a_A.y - a_B.y); }
         public static Vector2 operator *(Vector2 a_A, float a_f) { return new Vector2(a_A.x * a_f, a_A.y * a_f); }
         public static implicit operator Vector3(Vector2 a_V) { return new Vector3(a_V.x, a_V.y, 0f); }
         public static implicit operator Vector2(Vector3 a_V) { return new Vector2(a_V.x, a_V.y); }
@@ -39,7 +38,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a_A, Vector3 a_B) { return new Vector3(a_A.x - a_B.x, a_A.y - a_B.y, a_A.z - a_B.z); }
         public static Vector3 operator -(Vector3 a_A) { return new Vector3(-a_A.x, -a_A.y, -a_A.z); }
         public static Vector3 operator *(Vector3 a_A, float a_f) { return new Vector3(a_A.x * a_f, a_A.y * a_f, a_A.z * a_f); }
-        public static Vector3 operator *(float a_f, Vector3 a_A) { return a_A * a_f; }
 
         //>Linear blend, t clamped to [0, 1].
         public static Vector3 Lerp(Vector3 a_From, Vector3 a_To, float a_fT)
@@ -144,7 +142,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Alpha1 = 49,
         Alpha2 = 50
     }

@@ -68,8 +68,6 @@ namespace UnityEngine
             AddComponent<Transform>();
         }
 
-        internal GameObject() { }
-
         public Transform transform { get { return (Transform)m_lstComponents[0]; } }
 
         //>First component assignable to T.
