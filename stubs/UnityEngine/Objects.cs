@@ -48,7 +48,7 @@ namespace UnityEngine
             return ReferenceEquals(a_A, a_B);
         }
         public static bool operator !=(Object a_A, Object a_B) { return !(a_A == a_B); }
-        public override bool Equals(object a_Other) { return this == a_Other as Object; }
+        public override bool Equals(object a_Other) { return ReferenceEquals(this, a_Other); }
         public override int GetHashCode() { return m_iID; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
     }
