@@ -61,8 +61,7 @@ namespace UnityEngine
             Time.frameCount++;
             StartPending();
             Broadcast("FixedUpdate");
-            List<Collider2D> l_lstColliders = Live<Collider2D>().Where(l_C => l_C.enabled).ToList();
-            Physics2D.Step(l_lstColliders, Live<Rigidbody2D>().ToList(), s_setTouching);
+            Physics2D.Step(Colliders(~0).ToList(), Live<Rigidbody2D>().ToList(), s_setTouching);
             StartPending();
             Broadcast("Update");
             GUI.s_lstDrawn.Clear();
