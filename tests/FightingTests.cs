@@ -234,6 +234,18 @@ public class FightingTests
         Assert.NotNull(l_Match.AilmentIcon(2));
         l_Match.Hold(4);
         Assert.Null(l_Match.AilmentIcon(2)); //>251 at 50 a second.
+
+        //>A hit that lands clears the attacker's dizzy.
+        l_Match.Place(1, 0f);
+        l_Match.Place(2, 0.8f);
+        l_Match.P(1).AttemptInflictInjuryToMe(Vector3.zero, Damage(eAilment.eAilNA, 200f), 100f, false);
+        l_Match.Hold(30);
+        l_Match.Hold(1, "P1 Attack");
+        l_Match.Hold(4);
+        Assert.Equal(eCharacterState.ePSInjured, l_Match.P(2).m_PlayState);
+        l_Match.P(1).AttemptInflictInjuryToMe(Vector3.zero, Damage(eAilment.eAilNA, 100f), 100f, false);
+        l_Match.Hold(1);
+        Assert.Null(l_Match.AilmentIcon(1)); //>200 and 100 would pass the limit.
     }
 
     [Fact]

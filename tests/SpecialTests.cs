@@ -34,6 +34,18 @@ public class SpecialTests
         Assert.True(l_Bolt != null);
         l_Match.Hold(1);
         Assert.True(l_Bolt == null);
+
+        //>A solid bolt, not a trigger: its collision hurts the fighter just the same.
+        l_Match.Hold(60);
+        l_Match.Place(1, -10f);
+        l_Match.Place(2, -4f);
+        float l_fHealth = l_Match.P(2).m_fHealth;
+        l_Match.Hold(1, "P1 Special");
+        l_Match.Hold(3);
+        l_Bolt = l_Match.Spawned("Projectile_Kaizen_Stand").Single();
+        l_Bolt.GetComponent<BoxCollider2D>().isTrigger = false;
+        l_Match.Hold(40);
+        Assert.True(l_Match.P(2).m_fHealth > l_fHealth + 4f);
     }
 
     [Fact]

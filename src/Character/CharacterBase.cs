@@ -1515,13 +1515,15 @@ namespace ERCharacter
                                 {
                                     NotifyHitContact(
                                         a_CollidedTarget.GetComponent<CharacterBase>().AttemptInflictInjuryToMe(transform.position, m_sDamageData,
-                                        m_fElementAtkPower * getElementalAttackAilmentMultiplier(), a_bElemental));
+                                        m_fElementAtkPower * getElementalAttackAilmentMultiplier(), a_bElemental)
+                                        && a_CollidedTarget.GetComponent<CharacterBase>().m_PlayState == eCharacterState.ePSGuard); //>Guarded only if still guarding.
                                 }
                                 else
                                 {
                                     NotifyHitContact(
                                         a_CollidedTarget.GetComponent<CharacterBase>().AttemptInflictInjuryToMe(transform.position, m_sDamageData,
-                                        m_fAttackPower * getPhysicalAttackAilmentMultiplier(), a_bElemental));
+                                        m_fAttackPower * getPhysicalAttackAilmentMultiplier(), a_bElemental)
+                                        && a_CollidedTarget.GetComponent<CharacterBase>().m_PlayState == eCharacterState.ePSGuard); //>Guarded only if still guarding.
                                 }
 
 
@@ -2893,7 +2895,7 @@ namespace ERCharacter
             //>Default dizzy regen.
             if (m_AilmentStatus != ProjectileBase.eAilment.eAilDizzy)
             {
-                m_fDizzyValue -= c_fAilmentDizzyRecoveryPerSec * Time.deltaTime;
+                m_fDizzyValue -= m_fDizzyRegenPerSec * Time.deltaTime;
 
                 if (m_fDizzyValue < 0)
                 {

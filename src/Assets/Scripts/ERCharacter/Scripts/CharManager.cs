@@ -212,7 +212,7 @@ namespace ERCharManager
                             l_bRandomizeError = false;
                             for (int j = i - 1; j >= 0 ; j--)
                             {
-                                if (m_eCMIPlayerInput[j] != eCMInput.eCMIAI &&
+                                if (m_eCMIPlayerInput[j] != eCMInput.eCMINull &&
                                     m_iSpawnLocID[j] == m_iSpawnLocID[i])
                                 {
                                     l_bRandomizeError = true;

@@ -125,15 +125,15 @@ namespace ProjectileBase.Kaizen_Down
 		void InitializeDamageData()
 		{
 			m_DamageData.Initialize();
-			m_DamageData.f_sDHitBoxHeight = gameObject.GetComponent<BoxCollider2D>().size.x;
-			m_DamageData.f_sDHitBoxWidth = gameObject.GetComponent<BoxCollider2D>().size.y;
+			m_DamageData.f_sDHitBoxHeight = gameObject.GetComponent<BoxCollider2D>().size.y;
+			m_DamageData.f_sDHitBoxWidth = gameObject.GetComponent<BoxCollider2D>().size.x;
 			m_DamageData.eEl_sDElementType = eElement.eElementWind;
 			m_DamageData.f_sDAttackPower = 16.5f;
 			m_DamageData.f_sDXAxisAtkForce = -615f;
 			m_DamageData.f_sDYAxisAtkForce = 220f;
 			m_DamageData.f_sDDizzyPower = 115f;
 			m_DamageData.f_sDStunForce = 23f;
-			m_DamageData.f_sDStunForce = 13f;
+			m_DamageData.f_sDBlockedStunForce = 13f;
 			m_DamageData.eA_sDAilmentType = eAilment.eAilMystify;
 			m_DamageData.f_sDAilmentProbability = .15f;
 			m_DamageData.f_sDRandomizeRange = c_fMaxFunnelOffsetRange;

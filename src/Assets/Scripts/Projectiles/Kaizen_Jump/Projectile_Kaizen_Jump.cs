@@ -122,7 +122,7 @@ namespace ProjectileBase.Kaizen_Jump
 		public void RecalculateCurrentDamageData()
 		{
 
-			float fSpeedRatio = (Mathf.Abs(rigidbody2D.velocity.x)-4)/44;
+			float fSpeedRatio = (m_fCurrentSpeed-4)/44;
 
 			m_DamageData.f_sDAttackPower = (c_fMaximumBasePower-c_fBasePower)*fSpeedRatio + c_fBasePower;
 
@@ -138,15 +138,15 @@ namespace ProjectileBase.Kaizen_Jump
 		void InitializeDamageData()
 		{
 			m_DamageData.Initialize();
-			m_DamageData.f_sDHitBoxHeight = gameObject.GetComponent<BoxCollider2D>().size.x;
-			m_DamageData.f_sDHitBoxWidth = gameObject.GetComponent<BoxCollider2D>().size.y;
+			m_DamageData.f_sDHitBoxHeight = gameObject.GetComponent<BoxCollider2D>().size.y;
+			m_DamageData.f_sDHitBoxWidth = gameObject.GetComponent<BoxCollider2D>().size.x;
 			m_DamageData.eEl_sDElementType = eElement.eElementWind;
 			m_DamageData.f_sDAttackPower = c_fBasePower;
 			m_DamageData.f_sDXAxisAtkForce = c_fBaseXForce;
 			m_DamageData.f_sDYAxisAtkForce = c_fBaseYForce;
 			m_DamageData.f_sDDizzyPower = c_fBaseDizzy;
 			m_DamageData.f_sDStunForce = c_fBaseStun;
-			m_DamageData.f_sDStunForce = 3f;
+			m_DamageData.f_sDBlockedStunForce = 3f;
 			m_DamageData.eA_sDAilmentType = eAilment.eAilBurden;
 			m_DamageData.f_sDAilmentProbability = .10f;
 			m_DamageData.f_sDRandomizeRange = .0625f;

@@ -100,7 +100,7 @@ public class GameplayManager : MonoBehaviour
                     if (l_iExistingUsers == 1)
                     {
                         l_ExtremePoints = new Rect(l_GObject.transform.position.x, l_GObject.transform.position.y,
-                            l_GObject.transform.position.x, l_GObject.transform.position.y);
+                            0.0f, 0.0f);
                     }
                     else
                     {

@@ -109,7 +109,7 @@ namespace ProjectileBase.Kaizen_Stand
             Debug.Log("notify");
             if (!m_bImpact)
             {
-                switch (a_CollidedObject.gameObject.layer.ToString())
+                switch (a_CollidedObject.gameObject.tag.ToString())
                 {
                     case "Character":
                         Debug.Log("Collision with player.  Bring on the pain.");
@@ -223,8 +223,8 @@ namespace ProjectileBase.Kaizen_Stand
         private void InitializeDamageData()
         {
             m_DamageData.Initialize();
-            m_DamageData.f_sDHitBoxHeight = this.gameObject.GetComponent<BoxCollider2D>().size.x;
-            m_DamageData.f_sDHitBoxWidth = this.gameObject.GetComponent<BoxCollider2D>().size.y;
+            m_DamageData.f_sDHitBoxHeight = this.gameObject.GetComponent<BoxCollider2D>().size.y;
+            m_DamageData.f_sDHitBoxWidth = this.gameObject.GetComponent<BoxCollider2D>().size.x;
 
             m_DamageData.eEl_sDElementType = eElement.eElementWind;
             m_DamageData.f_sDAttackPower = c_fBasePower;
@@ -232,7 +232,7 @@ namespace ProjectileBase.Kaizen_Stand
             m_DamageData.f_sDYAxisAtkForce = c_fBaseYForce;
             m_DamageData.f_sDDizzyPower = c_fBaseDizzy;
             m_DamageData.f_sDStunForce = c_fBaseStun;
-            m_DamageData.f_sDStunForce = 2.0f;
+            m_DamageData.f_sDBlockedStunForce = 2.0f;
             m_DamageData.eA_sDAilmentType = eAilment.eAilSlump;
             m_DamageData.f_sDAilmentProbability = 0.25f;
             m_DamageData.f_sDRandomizeRange = 0.0625f;
