@@ -667,7 +667,7 @@ namespace ERCharacter
 
                 if (m_fCurrentFrame < m_fAilmentBeginTick + c_fFullSizeAilmentDisplayLength)
                 {
-                    GUI.DrawTextureWithTexCoords(new Rect((Screen.width / 6f) * m_iInputID + c_fFaintingProcessFrameCount, (Screen.height / 32f) - 6f, 64f, 64f), m_T2DAilmentGUI,
+                    GUI.DrawTextureWithTexCoords(new Rect((Screen.width / 6f) * m_iInputID + 24f, (Screen.height / 32f) - 6f, 64f, 64f), m_T2DAilmentGUI,
                         new Rect(vTempCoord.x, vTempCoord.y, 0.25f, 0.5f));
                 }
                 else if (m_fCurrentFrame >= m_fAilmentBeginTick + c_fFullSizeAilmentDisplayLength + c_fAilmentDisplayShrinkLength)
@@ -679,7 +679,7 @@ namespace ERCharacter
                 {
                     float fRatioTime = (m_fCurrentFrame - m_fAilmentBeginTick - c_fFullSizeAilmentDisplayLength) / c_fAilmentDisplayShrinkLength;
 
-                    GUI.DrawTextureWithTexCoords(new Rect((Screen.width / 6f) * m_iInputID + c_fFaintingProcessFrameCount + (16f * 3f * fRatioTime),
+                    GUI.DrawTextureWithTexCoords(new Rect((Screen.width / 6f) * m_iInputID + 24f + (16f * 3f * fRatioTime),
                         (Screen.height / 32f) - 6f + (16f * 3f * fRatioTime), 64f - (16f * 3f) * fRatioTime, 64f - (16f * 3f) * fRatioTime), m_T2DAilmentGUI,
                         new Rect(vTempCoord.x, vTempCoord.y, 0.25f, 0.5f));
                 }
@@ -713,7 +713,7 @@ namespace ERCharacter
 
                 m_GSHealthFont.fontSize = c_iGUIFontMaxSizeCap;
                 GUI.color = Color.black;
-                GUI.Label(new Rect((Screen.width / 6f) * m_iInputID + c_fFaintingProcessFrameCount, (Screen.height / 32f) - 8f, 64, 64), sTxtKO, m_GSHealthFont);
+                GUI.Label(new Rect((Screen.width / 6f) * m_iInputID + 24f, (Screen.height / 32f) - 8f, 64, 64), sTxtKO, m_GSHealthFont);
             }
             else    //>Health percentage.
             {
@@ -761,7 +761,7 @@ namespace ERCharacter
                     
                     //>Write number onto the GUI.
                     GUI.color = m_RGBGuiColor;
-                    GUI.Label(new Rect((Screen.width / 6f) * m_iInputID + c_fFaintingProcessFrameCount, (Screen.height / 32f) - 8f, 64, 64), sTxtHealth, m_GSHealthFont);
+                    GUI.Label(new Rect((Screen.width / 6f) * m_iInputID + 24f, (Screen.height / 32f) - 8f, 64, 64), sTxtHealth, m_GSHealthFont);
                 }
 
             }
@@ -3606,7 +3606,7 @@ namespace ERCharacter
 
             m_sDStandAttack.v3_sDLocalPosition = new Vector3(0.625f, -0.5f * 0.0625f, 0); //>Project into space from front of sprite (and no depth).
             m_sDStandAttack.f_sDHitBoxWidth = 0.5625f; //>Localizes around the localize position to expand hit area.
-            m_sDStandAttack.f_sDHitBoxHeight = c_fDirectionInputDeadZone;
+            m_sDStandAttack.f_sDHitBoxHeight = 3f * 0.0625f;
             m_sDStandAttack.eEl_sDElementType = ProjectileBase.eElement.eElementNA;
             m_sDStandAttack.f_sDAttackPower = 5f;
             m_sDStandAttack.f_sDXAxisAtkForce = 225f;
@@ -3624,7 +3624,7 @@ namespace ERCharacter
 
             m_sDDuckAttack.v3_sDLocalPosition = new Vector3(0.5f, -9.5f * 0.0625f, 0);
             m_sDDuckAttack.f_sDHitBoxWidth = 0.625f + 0.0f;
-            m_sDDuckAttack.f_sDHitBoxHeight = c_fDirectionInputDeadZone;
+            m_sDDuckAttack.f_sDHitBoxHeight = 3f * 0.0625f;
             m_sDDuckAttack.eEl_sDElementType = ProjectileBase.eElement.eElementNA;
             m_sDDuckAttack.f_sDAttackPower = 9.5f;
 
@@ -3640,7 +3640,7 @@ namespace ERCharacter
 
 
             m_sDUpAttack.v3_sDLocalPosition = new Vector3(0.5f, 0 * 0.0625f, 0);
-            m_sDUpAttack.f_sDHitBoxWidth = c_fDirectionInputDeadZone;
+            m_sDUpAttack.f_sDHitBoxWidth = 3f * 0.0625f;
             m_sDUpAttack.f_sDHitBoxHeight = 1.125f;
             m_sDUpAttack.eEl_sDElementType = ProjectileBase.eElement.eElementNA;
             m_sDUpAttack.f_sDAttackPower = 13f;

@@ -203,7 +203,7 @@ namespace ERCharacter {
                 case eCharacterState.ePSJumpPrep:
                     BoxCollider2D mechBody5 = Instance.GetComponent<BoxCollider2D>();
                     mechBody5.center = new Vector2(0.125f, 0.125f);
-                    mechBody5.size = new Vector2(c_fAilmentMystifyGroundedSpeedMultiplier, 0.75f);
+                    mechBody5.size = new Vector2(0.875f, 0.75f);
                     break;
                 case eCharacterState.ePSJump:
                     BoxCollider2D mechBody6 = Instance.GetComponent<BoxCollider2D>();
@@ -213,7 +213,7 @@ namespace ERCharacter {
                 case eCharacterState.ePSInjured:
                     BoxCollider2D mechBody7 = Instance.GetComponent<BoxCollider2D>();
                     mechBody7.center = new Vector2(0f, 0.125f);
-                    mechBody7.size = new Vector2(c_fAilmentMystifyGroundedSpeedMultiplier, 1f);
+                    mechBody7.size = new Vector2(0.875f, 1f);
                     break;
                 case eCharacterState.ePSStandAttack:
                     if (m_fElementGauge < m_fEleCostStandAttack)
@@ -224,7 +224,7 @@ namespace ERCharacter {
 
                     BoxCollider2D mechBody8 = Instance.GetComponent<BoxCollider2D>();
                     mechBody8.center = new Vector2(0.0625f, 0.0625f);
-                    mechBody8.size = new Vector2(0.625f, c_fAilmentMystifyGroundedSpeedMultiplier);
+                    mechBody8.size = new Vector2(0.625f, 0.875f);
                     m_Animator.SetTrigger("Standard Attack");
                     break;
                 case eCharacterState.ePSDuckAttack:
@@ -606,7 +606,7 @@ namespace ERCharacter {
             m_fMaxAirHorizontalSpeed = 11f;
 
             m_fMaxJumpingForce = 62500f;
-            m_fGroundedHaltingMultiplier = c_fGuardedElementalMultiplier;
+            m_fGroundedHaltingMultiplier = 0.1f;
 
             m_fMaxElement = 100f;
             m_fGuardElementConsumptionPerSec = 20f;

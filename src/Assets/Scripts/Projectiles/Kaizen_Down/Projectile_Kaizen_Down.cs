@@ -136,7 +136,7 @@ namespace ProjectileBase.Kaizen_Down
 			m_DamageData.f_sDBlockedStunForce = 13f;
 			m_DamageData.eA_sDAilmentType = eAilment.eAilMystify;
 			m_DamageData.f_sDAilmentProbability = .15f;
-			m_DamageData.f_sDRandomizeRange = c_fMaxFunnelOffsetRange;
+			m_DamageData.f_sDRandomizeRange = .125f;
 		}
 
 	

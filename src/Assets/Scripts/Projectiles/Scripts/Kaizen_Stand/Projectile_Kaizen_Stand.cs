@@ -196,7 +196,7 @@ namespace ProjectileBase.Kaizen_Stand
 
             m_DamageData.f_sDAttackPower = ((c_fMaximumBasePower - c_fBasePower) * l_fPowerRatio) + c_fBasePower;
             m_DamageData.f_sDXAxisAtkForce = ((c_fMaxXForce - c_fBaseXForce) * l_fPowerRatio) + c_fBaseXForce;
-            m_DamageData.f_sDYAxisAtkForce = (c_fBaseXForce * l_fPowerRatio) + c_fBaseYForce;
+            m_DamageData.f_sDYAxisAtkForce = ((c_fMaxYForce - c_fBaseYForce) * l_fPowerRatio) + c_fBaseYForce;
             m_DamageData.f_sDDizzyPower = ((c_fMaxDizzy - c_fBaseDizzy) * l_fPowerRatio) + c_fBaseDizzy;
             m_DamageData.f_sDStunForce = ((c_fMaxStun - c_fBaseStun) * l_fPowerRatio) + c_fBaseStun;
         }
