@@ -150,6 +150,7 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         internal const float Deg2Rad = PI / 180f;
+        public const float Rad2Deg = 57.29578f;
 
         public static float Abs(float a_f) { return Math.Abs(a_f); }
         public static float Sin(float a_f) { return (float)Math.Sin(a_f); }

@@ -753,8 +753,8 @@ namespace ERCharacter
                     //>Change font size bias based on injury.
                     if (m_fCurrentFrame < (m_fPrevFrameInjuryInflictedGUI) + c_fGUIFontInjuryFontSizeBoostFrameCount)
                     {
-                        m_GSHealthFont.fontSize += (int)((m_fPrevFrameInjuryInflictedGUI + 4f - m_fCurrentFrame) / 4.0f * 4);
-                        m_RGBGuiColor = Color.Lerp(m_RGBGuiColor, Color.black, (m_fPrevFrameInjuryInflictedGUI + 4f - m_fCurrentFrame) / 4f);
+                        m_GSHealthFont.fontSize += (int)((m_fPrevFrameInjuryInflictedGUI + c_fGUIFontInjuryFontSizeBoostFrameCount - m_fCurrentFrame) / c_fGUIFontInjuryFontSizeBoostFrameCount * c_iGUIFontInjuryFontSizeBoost);
+                        m_RGBGuiColor = Color.Lerp(m_RGBGuiColor, Color.black, (m_fPrevFrameInjuryInflictedGUI + c_fGUIFontInjuryFontSizeBoostFrameCount - m_fCurrentFrame) / c_fGUIFontInjuryFontSizeBoostFrameCount);
 
                    }
 
@@ -882,7 +882,7 @@ namespace ERCharacter
             //>Detect directional-based input.
             if (Mathf.Abs(m_fYAxisInput) > c_fDirectionInputDeadZone)
             {
-                if (m_fYAxisInput < -(0.1875f))//>Ducking input.
+                if (m_fYAxisInput < -c_fDirectionInputDeadZone)//>Ducking input.
                 {
                     if (m_bAttackInput)
                     {
@@ -1250,7 +1250,7 @@ namespace ERCharacter
         /// </summary>
         private void HorizontalDeadZoneCheck()
         {
-            if (m_fXAxisInput < c_fDirectionInputDeadZone && m_fXAxisInput > -0.1875f)
+            if (m_fXAxisInput < c_fDirectionInputDeadZone && m_fXAxisInput > -c_fDirectionInputDeadZone)
             {
                 m_fXAxisInput = 0f;
             }
@@ -1264,7 +1264,7 @@ namespace ERCharacter
         /// </summary>
         private void VerticalDeadZoneCheck()
         {
-            if (m_fYAxisInput < c_fDirectionInputDeadZone && m_fYAxisInput > -0.1875f)
+            if (m_fYAxisInput < c_fDirectionInputDeadZone && m_fYAxisInput > -c_fDirectionInputDeadZone)
             {
                 m_fYAxisInput = 0f;
             }
@@ -1741,7 +1741,7 @@ namespace ERCharacter
                 else //>No jump input.
                 {
 
-                    if (m_fYAxisInput > -0.1875f) //>Move with x-axis input, or idle
+                    if (m_fYAxisInput > -c_fDirectionInputDeadZone) //>Move with x-axis input, or idle
                     {
                         if (Mathf.Abs(m_fXAxisInput) >= c_fDirectionInputDeadZone)
                         {
@@ -3259,7 +3259,7 @@ namespace ERCharacter
                     {
                         if (a_bElemental)
                         {
-                            m_fHealth += fInitialInjuryValue * 0.1f; //>10% of owned power.
+                            m_fHealth += fInitialInjuryValue * c_fGuardedElementalMultiplier; //>10% of owned power.
                         }
                         else
                         {

@@ -128,7 +128,7 @@ namespace ERCharacter {
                     CalculateAirHorizontalVelocity();
                     break;
                 case eCharacterState.ePSFaint:
-                    if (m_fCurrentFrame >= m_fFaintBeginFrame + 24)
+                    if (m_fCurrentFrame >= m_fFaintBeginFrame + c_fFaintingProcessFrameCount)
                     {
                         CalculateGroundedHaltingHorizontalVelocity();
                     }

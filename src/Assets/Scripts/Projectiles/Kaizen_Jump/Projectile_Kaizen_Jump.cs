@@ -75,7 +75,7 @@ namespace ProjectileBase.Kaizen_Jump
 			m_fOwnerAtkStat = a_fOwnerAtkIncludeAilment;
 			m_fRotationInRad = a_RotationRad;
 
-			transform.RotateAround(transform.position,new Vector3(0f,0f,1f),57.29578f*a_RotationRad);
+			transform.RotateAround(transform.position,new Vector3(0f,0f,1f),Mathf.Rad2Deg*a_RotationRad);
 		}
 
 		void FixedUpdate()
@@ -122,7 +122,7 @@ namespace ProjectileBase.Kaizen_Jump
 		public void RecalculateCurrentDamageData()
 		{
 
-			float fSpeedRatio = (m_fCurrentSpeed-4)/44;
+			float fSpeedRatio = (m_fCurrentSpeed-c_fStartingSpeed)/(c_fMaxSpeed-c_fStartingSpeed);
 
 			m_DamageData.f_sDAttackPower = (c_fMaximumBasePower-c_fBasePower)*fSpeedRatio + c_fBasePower;
 

@@ -55,11 +55,11 @@ public class GameplayManager : MonoBehaviour
 
                 if (l_v3LabelPos.y < c_fLabelBottomLimit)
                 {
-                    l_v3LabelPos.y = (1.0f - 0.0125f) * Screen.height;
+                    l_v3LabelPos.y = (1.0f - c_fLabelBottomLimit) * Screen.height;
                 }
                 else if (l_v3LabelPos.y > c_fLabelTopLimit)
                 {
-                    l_v3LabelPos.y = (1.0f - 0.90f) * Screen.height;
+                    l_v3LabelPos.y = (1.0f - c_fLabelTopLimit) * Screen.height;
                 }
                 else
                 {
