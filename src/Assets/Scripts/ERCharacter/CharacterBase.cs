@@ -118,7 +118,7 @@ namespace ERCharacter
         protected float m_fBreatherElementRegenPerSec = 2f; //>2/60seconds = 30 seconds recharge.
 
         protected float m_fDizzyValue = 0f;
-        protected float m_iDizzyLimit = 250f;
+        protected float m_fDizzyLimit = 250f;
         protected float m_fDizzyRegenPerSec = 7.5f;
         protected float m_fDizziedRegenPerSec = 50f;
         protected float m_fDizziedRegenPerButton = 25f;
@@ -463,8 +463,7 @@ namespace ERCharacter
                 && m_PlayState != eCharacterState.ePSJump && m_bGrounded) //>Do grounded check.
             {
                 //>Prevent uphill ground movement exploits by checking for and limiting positive vertical movement if grounded, and not transitioning to a jump.
-                Vector2 vTemp = rigidbody2D.velocity;
-                if (vTemp.y > 0)
+                if (rigidbody2D.velocity.y > 0)
                 {
                     rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, 0f);
                 }
@@ -1278,8 +1277,7 @@ namespace ERCharacter
         protected void BeginFalling()
         {
             //>Prevent teetering normal/special attacks.
-            Vector2 vTemp = rigidbody2D.velocity;
-            if (vTemp.y > 0)
+            if (rigidbody2D.velocity.y > 0)
             {
                 rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, 0);
             }
@@ -3322,7 +3320,6 @@ namespace ERCharacter
 
 
 
-                    Vector2 vImpulseForce;
                     float fDirectionSafeStatBoost;
 
                     //>Launch character opposite and up based on the attacked's origin.
@@ -3341,15 +3338,15 @@ namespace ERCharacter
 
                     if (a_InflictedTransformPos.x <= transform.position.x) //>PROGRAMMED TO ASSUME RIGHT FACING
                     {
-                        rigidbody2D.AddForce(vImpulseForce = transform.right * (fDirectionSafeStatBoost
+                        rigidbody2D.AddForce(transform.right * (fDirectionSafeStatBoost
                         * a_DamageData.f_sDXAxisAtkForce  * c_fBaseWeightMultiplierInjuryBalance));
                     }
                     else
                     {
-                        rigidbody2D.AddForce(vImpulseForce = transform.right * -(fDirectionSafeStatBoost
+                        rigidbody2D.AddForce(transform.right * -(fDirectionSafeStatBoost
                         * a_DamageData.f_sDXAxisAtkForce * c_fBaseWeightMultiplierInjuryBalance));
                     }
-                    rigidbody2D.AddForce(vImpulseForce = transform.up * (fDirectionSafeStatBoost
+                    rigidbody2D.AddForce(transform.up * (fDirectionSafeStatBoost
                         * a_DamageData.f_sDYAxisAtkForce * c_fBaseWeightMultiplierInjuryBalance));
 
 
@@ -3361,14 +3358,14 @@ namespace ERCharacter
                     if (m_PlayState == eCharacterState.ePSInjured)
                     {
 
-                        float fTestCastWeight;
+                        float fStunWeight;
                         if (m_fHealth < c_fBaseWeightMultiplierInjuryBalance)
                         {
-                            fTestCastWeight = m_fHealth / 400 + 1.0f;
+                            fStunWeight = m_fHealth / 400 + 1.0f;
                         }
                         else //>Character is more resistant to injury being inflicted to him.
                         {
-                            fTestCastWeight = (m_fHealth - c_fBaseWeightMultiplierInjuryBalance) / 200 + 1.25f;
+                            fStunWeight = (m_fHealth - c_fBaseWeightMultiplierInjuryBalance) / 200 + 1.25f;
                         }
 
 
@@ -3376,7 +3373,7 @@ namespace ERCharacter
 
 
 
-                        m_fStunValue += a_DamageData.f_sDStunForce * fTestCastWeight;
+                        m_fStunValue += a_DamageData.f_sDStunForce * fStunWeight;
      
                         if (m_fPrevFrameInjuryInflicted <= 0)
                         {
@@ -3410,7 +3407,7 @@ namespace ERCharacter
                     m_fDizzyValue += a_DamageData.f_sDDizzyPower;
 
                     //>Force ailment status as dizzy if limit is exceeded.
-                    if (m_fDizzyValue > m_iDizzyLimit)
+                    if (m_fDizzyValue > m_fDizzyLimit)
                     {
                         AttemptApplyAilment(ProjectileBase.eAilment.eAilDizzy);
                     }

@@ -165,8 +165,7 @@ namespace ERCharacter {
                 // Prevent the player from ascending in the air.
             else if (m_PlayState != eCharacterState.ePSInjured && m_PlayState != eCharacterState.ePSJumpPrep && m_PlayState != eCharacterState.ePSJump && m_PlayState != eCharacterState.ePSUpSpecial)
             {
-                Vector2 rigidbodyVelocity = rigidbody2D.velocity;
-                if (rigidbodyVelocity.y > 0.0f)
+                if (rigidbody2D.velocity.y > 0.0f)
                 {
                     rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, 0.0f);
                 }
@@ -180,123 +179,150 @@ namespace ERCharacter {
                 switch (a_State)
                 {
                 case eCharacterState.ePSIdle:
-                    BoxCollider2D mechBody = Instance.GetComponent<BoxCollider2D>();
-                    mechBody.center = new Vector2(0.0625f, 0.125f);
-                    mechBody.size = new Vector2(0.5625f, 1f);
+                {
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0.0625f, 0.125f);
+                    BCTemp.size = new Vector2(0.5625f, 1f);
                     break;
+                }
                 case eCharacterState.ePSWalk:
+                {
                     m_fPrevFootSFXFrame = m_fCurrentFrame;
-                    BoxCollider2D mechBody2 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody2.center = new Vector2(0.0625f, 0.125f);
-                    mechBody2.size = new Vector2(0.59375f, 1f);
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0.0625f, 0.125f);
+                    BCTemp.size = new Vector2(0.59375f, 1f);
                     break;
+                }
                 case eCharacterState.ePSGuard:
-                    BoxCollider2D mechBody3 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody3.center = new Vector2(0.125f, 0.125f);
-                    mechBody3.size = new Vector2(0.625f, 1f);
+                {
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0.125f, 0.125f);
+                    BCTemp.size = new Vector2(0.625f, 1f);
                     break;
+                }
                 case eCharacterState.ePSDuck:
-                    BoxCollider2D mechBody4 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody4.center = new Vector2(0.0625f, 0f);
-                    mechBody4.size = new Vector2(0.5625f, 0.625f);
+                {
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0.0625f, 0f);
+                    BCTemp.size = new Vector2(0.5625f, 0.625f);
                     break;
+                }
                 case eCharacterState.ePSJumpPrep:
-                    BoxCollider2D mechBody5 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody5.center = new Vector2(0.125f, 0.125f);
-                    mechBody5.size = new Vector2(0.875f, 0.75f);
+                {
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0.125f, 0.125f);
+                    BCTemp.size = new Vector2(0.875f, 0.75f);
                     break;
+                }
                 case eCharacterState.ePSJump:
-                    BoxCollider2D mechBody6 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody6.center = new Vector2(0f, 0.125f);
-                    mechBody6.size = new Vector2(0.5f, 1f);
+                {
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0f, 0.125f);
+                    BCTemp.size = new Vector2(0.5f, 1f);
                     break;
+                }
                 case eCharacterState.ePSInjured:
-                    BoxCollider2D mechBody7 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody7.center = new Vector2(0f, 0.125f);
-                    mechBody7.size = new Vector2(0.875f, 1f);
+                {
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0f, 0.125f);
+                    BCTemp.size = new Vector2(0.875f, 1f);
                     break;
+                }
                 case eCharacterState.ePSStandAttack:
+                {
                     if (m_fElementGauge < m_fEleCostStandAttack)
                     {
                         EnergyFailAttackAttempt();
                         return false;
                     }
 
-                    BoxCollider2D mechBody8 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody8.center = new Vector2(0.0625f, 0.0625f);
-                    mechBody8.size = new Vector2(0.625f, 0.875f);
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0.0625f, 0.0625f);
+                    BCTemp.size = new Vector2(0.625f, 0.875f);
                     m_Animator.SetTrigger("Standard Attack");
                     break;
+                }
                 case eCharacterState.ePSDuckAttack:
+                {
                     if (m_fElementGauge < m_fEleCostDuckAttack)
                     {
                         EnergyFailAttackAttempt();
                         return false;
                     }
 
-                    BoxCollider2D mechBody9 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody9.center = new Vector2(0f, 0f);
-                    mechBody9.size = new Vector2(0.625f, 0.5625f);
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0f, 0f);
+                    BCTemp.size = new Vector2(0.625f, 0.5625f);
                     m_Animator.SetTrigger("Standard Attack");
                     break;
+                }
                 case eCharacterState.ePSUpAttack:
+                {
                     if (m_fElementGauge < m_fEleCostUpAttack)
                     {
                         EnergyFailAttackAttempt();
                         return false;
                     }
 
-                    BoxCollider2D mechBody10 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody10.center = new Vector2(0.0625f, 0f);
-                    mechBody10.size = new Vector2(1.0625f, 0.5625f);
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0.0625f, 0f);
+                    BCTemp.size = new Vector2(1.0625f, 0.5625f);
                     m_Animator.SetTrigger("Standard Attack");
                     break;
+                }
                 case eCharacterState.ePSJumpAttack:
+                {
                     if (m_fElementGauge < m_fEleCostJumpAttack)
                     {
                         EnergyFailAttackAttempt();
                         return false;
                     }
 
-                    BoxCollider2D mechBody11 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody11.center = new Vector2(0f, -0.0625f);
-                    mechBody11.size = new Vector2(0.625f, 1.3125f);
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0f, -0.0625f);
+                    BCTemp.size = new Vector2(0.625f, 1.3125f);
                     m_Animator.SetTrigger("Standard Attack");
                     break;
+                }
                 case eCharacterState.ePSStandSpecial:
+                {
                     if (m_fElementGauge < m_fEleCostStandSpecial)
                     {
                         EnergyFailAttackAttempt();
                         return false;
                     }
 
-                    BoxCollider2D mechBody12 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody12.center = new Vector2(0f, 0.0625f);
-                    mechBody12.size = new Vector2(0.625f, 1f);
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0f, 0.0625f);
+                    BCTemp.size = new Vector2(0.625f, 1f);
                     m_Animator.SetTrigger("Special Attack");
                     break;
+                }
                 case eCharacterState.ePSDuckSpecial:
+                {
                     if (m_fElementGauge < m_fEleCostDuckSpecial)
                     {
                         EnergyFailAttackAttempt();
                         return false;
                     }
 
-                    BoxCollider2D mechBody13 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody13.center = new Vector2(0.0625f, 0f);
-                    mechBody13.size = new Vector2(0.5625f, 0.5f);
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0.0625f, 0f);
+                    BCTemp.size = new Vector2(0.5625f, 0.5f);
                     m_Animator.SetTrigger("Special Attack");
                     break;
+                }
                 case eCharacterState.ePSUpSpecial:
+                {
                     if (m_fElementGauge < m_fEleCostUpSpecial)
                     {
                         EnergyFailAttackAttempt();
                         return false;
                     }
 
-                    BoxCollider2D mechBody14 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody14.center = new Vector2(0f, 0.0625f);
-                    mechBody14.size = new Vector2(0.5625f, 1f);
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0f, 0.0625f);
+                    BCTemp.size = new Vector2(0.5625f, 1f);
 
                     audio.Stop();
                     audio.clip = m_SFXUpSpecial;
@@ -304,29 +330,36 @@ namespace ERCharacter {
 
                     m_Animator.SetTrigger("Special Attack");
                     break;
+                }
                 case eCharacterState.ePSJumpSpecial:
+                {
                     if (m_fElementGauge < m_fEleCostJumpSpecial)
                     {
                         EnergyFailAttackAttempt();
                         return false;
                     }
 
-                    BoxCollider2D mechBody15 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody15.center = new Vector2(0.0625f, 0.125f);
-                    mechBody15.size = new Vector2(0.625f, 1f);
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0.0625f, 0.125f);
+                    BCTemp.size = new Vector2(0.625f, 1f);
                     m_Animator.SetTrigger("Special Attack");
                     break;
+                }
                 case eCharacterState.ePSLanding:
-                    BoxCollider2D mechBody16 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody16.center = new Vector2(0.0625f, 0f);
-                    mechBody16.size = new Vector2(0.5625f, 0.5f);
+                {
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0.0625f, 0f);
+                    BCTemp.size = new Vector2(0.5625f, 0.5f);
                     break;
+                }
                 case eCharacterState.ePSFaint:
+                {
                     m_fFaintBeginFrame = m_fCurrentFrame;
-                    BoxCollider2D mechBody17 = Instance.GetComponent<BoxCollider2D>();
-                    mechBody17.center = new Vector2(0.0625f, -0.125f);
-                    mechBody17.size = new Vector2(1.25f, 0.5625f);
+                    BoxCollider2D BCTemp = Instance.GetComponent<BoxCollider2D>();
+                    BCTemp.center = new Vector2(0.0625f, -0.125f);
+                    BCTemp.size = new Vector2(1.25f, 0.5625f);
                     break;
+                }
                 default:
                     break;
             }
@@ -619,7 +652,7 @@ namespace ERCharacter {
             m_fElementAtkPower = 100;
             m_fElementDefPower = 100;
 
-            m_iDizzyLimit = 250;
+            m_fDizzyLimit = 250;
             m_fDizzyRegenPerSec = 7.5f;
             m_fDizziedRegenPerSec = 50f;
             m_fDizziedRegenPerButton = 25f;

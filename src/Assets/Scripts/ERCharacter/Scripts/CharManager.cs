@@ -289,9 +289,7 @@ namespace ERCharManager
 
             int l_iSpawnLocID = UnityEngine.Random.Range(0, c_iMaxSpawnPos);
 
-            UnityEngine.Object l_eToSpawnChar = getCharacterPrefab(a_Character);
-
-            GameObject l_SpawnCharacter = Instantiate(l_eToSpawnChar,
+            GameObject l_SpawnCharacter = Instantiate(getCharacterPrefab(a_Character),
                 new Vector3(m_v2SpawnPos[l_iSpawnLocID].x, m_v2SpawnPos[l_iSpawnLocID].y, c_fZAxis), Quaternion.identity) as GameObject;
 
             l_SpawnCharacter.GetComponent<ERCharacter.CharacterBase>().setPlayerInputID(a_IDPos + 1);
