@@ -75,10 +75,10 @@ namespace ProjectileBase.Kaizen_Down
 					}
 					else
 					{
-						float fPercentageDone = (float)(m_iCurrentFrame)/((float)(c_iBirthingEndFrame));
+						float fPercentageDone = (float)m_iCurrentFrame/c_iBirthingEndFrame;
 						
 						this.transform.localScale = new Vector3(fPercentageDone,fPercentageDone,fPercentageDone);
-						this.transform.position = new Vector3(m_v3StartingPos.x,m_v3StartingPos.y,m_v3StartingPos.z);
+						this.transform.position = m_v3StartingPos;
 					}
 				}
 				else if (m_iCurrentFrame >= c_iDyingStartFrame)
@@ -92,10 +92,10 @@ namespace ProjectileBase.Kaizen_Down
 					}
 					else
 					{
-						float fPercentageDone = 1f-((float)(m_iCurrentFrame-(c_iDyingStartFrame))/((float)(16)));
+						float fPercentageDone = 1f-((float)(m_iCurrentFrame-c_iDyingStartFrame)/16f);
 					
 						this.transform.localScale = new Vector3(this.transform.localScale.x,fPercentageDone,this.transform.localScale.z);
-						this.transform.position = new Vector3(m_v3StartingPos.x,m_v3StartingPos.y,m_v3StartingPos.z);
+						this.transform.position = m_v3StartingPos;
 					}
 				}
 

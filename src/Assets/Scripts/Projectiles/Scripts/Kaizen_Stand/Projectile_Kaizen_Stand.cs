@@ -211,11 +211,11 @@ namespace ProjectileBase.Kaizen_Stand
 
             if (a_bMoveRight)
             {
-                rigidbody2D.velocity = new Vector2(Projectile_Kaizen_Stand.c_fStartingSpeed, 0.0f);
+                rigidbody2D.velocity = new Vector2(c_fStartingSpeed, 0.0f);
             }
             else //Facing left
             {
-                rigidbody2D.velocity = new Vector2(-Projectile_Kaizen_Stand.c_fStartingSpeed, 0.0f);
+                rigidbody2D.velocity = new Vector2(-c_fStartingSpeed, 0.0f);
                 transform.localScale = new Vector3(transform.localScale.x * -1.0f, transform.localScale.y, transform.localScale.z);
             }
         }

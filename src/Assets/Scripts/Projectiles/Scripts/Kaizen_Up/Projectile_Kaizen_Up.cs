@@ -17,7 +17,7 @@ namespace ProjectileBase.Kaizen_Up
 
         #region PRIVATE VARS
         private int m_iBirthFrame;
-        private int m_iCurentFrame;
+        private int m_iCurrentFrame;
         private float m_fScale = 1.0f;
         private Vector2 m_v2StartingPos = Vector2.zero;
         #endregion
@@ -25,29 +25,29 @@ namespace ProjectileBase.Kaizen_Up
         void Start()
         {
             m_iBirthFrame = Time.frameCount;
-            m_iCurentFrame = m_iBirthFrame;
+            m_iCurrentFrame = m_iBirthFrame;
 
             m_v2StartingPos = new Vector2(transform.position.x, transform.position.y);
         }
 
         void Update()
         {
-            m_iCurentFrame = Time.frameCount;
+            m_iCurrentFrame = Time.frameCount;
 
-            if (m_iCurentFrame > m_iBirthFrame + c_iMaxFrameLife)
+            if (m_iCurrentFrame > m_iBirthFrame + c_iMaxFrameLife)
             {
                 Destroy(this.gameObject);
             }
             else
             {
                 gameObject.transform.position = new Vector3(m_v2StartingPos.x + 
-                    Mathf.Sin(Time.timeSinceLevelLoad + ((float)m_iCurentFrame * Mathf.PI)) * c_fCirclingPosAdjust,
-                    m_v2StartingPos.y - Mathf.Cos((float)m_iCurentFrame * Mathf.PI) * 0.5f * c_fCirclingPosAdjust,
+                    Mathf.Sin(Time.timeSinceLevelLoad + (m_iCurrentFrame * Mathf.PI)) * c_fCirclingPosAdjust,
+                    m_v2StartingPos.y - Mathf.Cos(m_iCurrentFrame * Mathf.PI) * 0.5f * c_fCirclingPosAdjust,
                     gameObject.transform.position.z);
 
-                if ((m_iCurentFrame - m_iBirthFrame) < (int)((float)c_iMaxFrameLife * c_fGrowthStopPoint)) 
+                if ((m_iCurrentFrame - m_iBirthFrame) < (int)(c_iMaxFrameLife * c_fGrowthStopPoint)) 
                 {
-                    float l_fGrowthRatio = (float)(m_iCurentFrame - m_iBirthFrame) / ((float)c_iMaxFrameLife);
+                    float l_fGrowthRatio = (float)(m_iCurrentFrame - m_iBirthFrame) / c_iMaxFrameLife;
                     float l_fCalcSize = (m_fScale * 0.25f) + l_fGrowthRatio * m_fScale;
                     gameObject.transform.localScale = new Vector3(l_fCalcSize, l_fCalcSize, l_fCalcSize);
                 }
